@@ -735,7 +735,7 @@ namespace MeldaRio
                     return;
                 }
 
-                if(!File.Exists(boardPicker.SelectedPath + @"\LASTSTAT.TXT"))
+                if(!File.Exists(Path.Combine(boardPicker.SelectedPath, "LASTSTAT.TXT")))
                 {
                     DialogResult overrideResult = MessageBox.Show("Unable to confirm that selected drive is a Freedom board, continue?", "Unrecognized Device",
                         MessageBoxButtons.YesNo);
@@ -802,7 +802,7 @@ namespace MeldaRio
         {
             if (!Directory.Exists(firmwareSelectPath))
             {
-                firmwareSelectPath = Path.Combine(Application.StartupPath, @"SupportingFiles\FirmwareFiles");
+                firmwareSelectPath = Path.Combine(Application.StartupPath, @"SupportingFiles/FirmwareFiles");
             }
 
         }

@@ -484,7 +484,7 @@ namespace MeldaRio
                 return;
             }
 
-            if (packet.ResponseKind == ResponceType.RW) //Data Write response
+            if (packet.ResponseKind == ResponceType.CI) //Data Write response
             {
                 List<byte> responceBytes = new List<byte>();
                 responceBytes.Add(packet.protocolID);
@@ -673,7 +673,7 @@ namespace MeldaRio
         {
             if (!Directory.Exists(commandFilePath))
             {
-                commandFilePath = Path.Combine(Application.StartupPath, @"SupportingFiles\CommandListFiles");
+                commandFilePath = Path.Combine(Application.StartupPath, @"SupportingFiles/CommandListFiles");
             }
         }
 
@@ -696,7 +696,7 @@ namespace MeldaRio
                         autoIncreCheck.Checked = true;
                     }
 
-                    commandFilePath = openCmdFileDialog.FileName.Replace("\\" + openCmdFileDialog.SafeFileName, "");
+                    commandFilePath = Path.GetDirectoryName(openCmdFileDialog.FileName);
                 }
                 catch
                 {

@@ -16,7 +16,7 @@ namespace MeldaRio
     {
         public List<GraphContainer> graphs;
         public int currentGraphX;
-        public string specificationPath = Path.Combine(Application.StartupPath, @"SupportingFiles\GraphSpecXMLs");
+        public string specificationPath = Path.Combine(Application.StartupPath, @"SupportingFiles/GraphSpecXMLs");
         
         public Dictionary<string, BitJustification> justDict;
         public Dictionary<string, Units> unitsDict;
@@ -36,11 +36,11 @@ namespace MeldaRio
             XmlDocument xmlSpecDoc = new XmlDocument();
             if (loadDefault)
             {
-                if (!File.Exists(@"SupportingFiles\GraphSpecXMLs\DefaultGraphSpec.xml"))
+                if (!File.Exists(@"SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml"))
                 {
                     return;
                 }
-                xmlSpecDoc.Load(@"SupportingFiles\GraphSpecXMLs\DefaultGraphSpec.xml");
+                xmlSpecDoc.Load(@"SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml");
             }
             else
             {
@@ -59,7 +59,7 @@ namespace MeldaRio
                 {
                     case DialogResult.OK:
                         xmlSpecDoc.Load(xmlSelectForm.FileName);
-                        specificationPath = xmlSelectForm.FileName.Replace("\\" + xmlSelectForm.SafeFileName, "");
+                        specificationPath = Path.GetDirectoryName(xmlSelectForm.FileName);
                         break;
                     default:
                         return;
@@ -158,7 +158,7 @@ namespace MeldaRio
         {
             if(!Directory.Exists(specificationPath))
             {
-                specificationPath = Path.Combine(Application.StartupPath, @"SupportingFiles\GraphSpecXMLs");
+                specificationPath = Path.Combine(Application.StartupPath, @"SupportingFiles/GraphSpecXMLs");
             }
         }
         public void saveCurrentXMLSpec()
@@ -178,7 +178,7 @@ namespace MeldaRio
                 case DialogResult.OK:
                     xmlSpecDoc = buildGraphSpecXML();
                     xmlSpecDoc.Save(xmlSaveForm.FileName);
-                    specificationPath = xmlSaveForm.FileName.Replace(@"\" + xmlSaveForm.FileName.Split('\\')[xmlSaveForm.FileName.Split('\\').Count() - 1], "");
+                    specificationPath = Path.GetDirectoryName(xmlSaveForm.FileName);
                     break;
                 default:
                     return;

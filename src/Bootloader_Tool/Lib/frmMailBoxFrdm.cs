@@ -21,8 +21,8 @@ namespace MeldaRio
 
         OpenFileDialog openFileDialog1 = new OpenFileDialog();
         String currentTab = "portTab";
-        String commandFilePath = Path.Combine(Application.StartupPath, "SupportingFiles\\CommandListFiles");
-        String firmwareSelectPath = Path.Combine(Application.StartupPath, "SupportingFiles\\FirmwareFiles");
+        String commandFilePath = Path.Combine(Application.StartupPath, "SupportingFiles/CommandListFiles");
+        String firmwareSelectPath = Path.Combine(Application.StartupPath, "SupportingFiles/FirmwareFiles");
 
         readonly byte[] RESPONSE_VERSION_REQUEST = { 0x00, 0x58, 0xF1, 0x2C, 0x00, 0x80, 0xF1, 0x91, 0x27, 0x00, 0x50, 0x00, 0x00, 0x00, 0x00, 0x7E };
 
@@ -72,6 +72,52 @@ namespace MeldaRio
         bool graphCleared = true;
         byte RLI_APP_ADDR = 0x03;
 
+        // packet framing of the ISF protocol 2.0
+        const byte START_BYTE = 0x7E;
+        const byte ESCAPE = 0x7D;
+        const byte ESC_START_XOR = 0x5E;
+        const byte ESC_ESC_XOR = 0x5D;
+
+        HOST_MAILBOX_COM_STATE hostMailState;
+        Packet_Parser_2_0_State comState;
+        ObservableCollection<ISF_Packet_2_0> unhandledPackets;
+        ObservableCollection<ISF_Packet_2_0> ciPackets;
+        ISF_Packet_2_0 currentPacket;
+        bool Success;
+        bool isISFDevice;
+        bool isISFResponse;
+        bool responseReceived;
+        bool sendConFailureMessage;
+        bool recording;
+        bool streamWritePerformed;
+        int scrollCount;
+        bool IsShown;
+        bool IsShown2;
+        bool graphDebouncing;
+        bool steamDebouncing;
+        bool serialWorking;
+        int prevSelected;
+        String errorString = "";
+        RLI_Holder RLI_Store = new RLI_Holder() { action = RLI_ACTION.NONE };
+        String[] cmdLogFromFile;
+        String cmdResponsefileName;
+        String streamResponsefileName;
+        GraphController graphController;
+        FreedomHandler freedomHandler;
+        List<FreedomHandler.Device> freedomBoardList;
+        FreedomHandler.Device selectedDevice;
+        FreedomHandler.FirmwareFileInfo selectedFirmware;
+        AppendTextboxDelegate writeResponceDelegate;
+        ScrollStreamTextDelegate scrollStreamDel;
+        WriteGraphDelegate writeGraphDel;
+        List<byte[]> definedCommands;
+        ConcurrentQueue<List<byte>> graphPacketsQueue;
+        ConcurrentQueue<PlotDataHolder> pointsToPlot;
+        int packetsLost;
+        String[] comPortNames;
+        ConcurrentQueue<string> _cmdResponseQueue;
+        ConcurrentQueue<string> _streamResponseQueue;
+
         public frmMailBoxFrdm()
         {
             InitializeComponent();
@@ -82,7 +128,6 @@ namespace MeldaRio
             updateGraphLayoutPanel();
             loadSettingsXML();
 
-            serialPort1.ReceivedBytesThreshold = 1;
             
         }
 
@@ -93,9 +138,9 @@ namespace MeldaRio
         {
             XmlDocument settingsDoc = new XmlDocument();
             settingsDoc.XmlResolver = null;
-            if (!File.Exists("SupportingFiles\\Settings.xml"))
-                File.Create("SupportingFiles\\Settings.xml");
-            settingsDoc.Load("SupportingFiles\\Settings.xml");
+            if (!File.Exists("SupportingFiles/Settings.xml"))
+                File.Create("SupportingFiles/Settings.xml");
+            settingsDoc.Load("SupportingFiles/Settings.xml");
             XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'GraphSpecPath']");
             String specPath = settingsXMLNode.InnerText;
             if (Directory.Exists(specPath))
@@ -118,9 +163,9 @@ namespace MeldaRio
         {
             XmlDocument settingsDoc = new XmlDocument();
             settingsDoc.XmlResolver = null;
-            if (!File.Exists("SupportingFiles\\Settings.xml"))
-                File.Create("SupportingFiles\\Settings.xml");
-            settingsDoc.Load("SupportingFiles\\Settings.xml");
+            if (!File.Exists("SupportingFiles/Settings.xml"))
+                File.Create("SupportingFiles/Settings.xml");
+            settingsDoc.Load("SupportingFiles/Settings.xml");
             if (Directory.Exists(graphController.specificationPath))
             {
                 XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'GraphSpecPath']");
@@ -136,7 +181,7 @@ namespace MeldaRio
                 XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'FirmwareListPath']");
                 settingsXMLNode.InnerText = firmwareSelectPath;
             }
-            settingsDoc.Save("SupportingFiles\\Settings.xml");
+            settingsDoc.Save("SupportingFiles/Settings.xml");
         }
 
 
@@ -165,13 +210,17 @@ namespace MeldaRio
         private void frmMailBoxFrdm_ISF_Demo_Load(object sender, EventArgs e)
         {
             // Start up settings
-            serialPort1.ReceivedBytesThreshold = 1;
             serialPort1.BaudRate = 115200;
             serialPort1.WriteTimeout = 1000;
             // Asynchronous Callback.
             serialPort1.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(ISF_DataReceived_2_0_Burst);
+            // Mono never raises DataReceived, so the port is also polled from a pool thread
+            System.Timers.Timer serialPollTimer = new System.Timers.Timer(5);
+            serialPollTimer.Elapsed += new System.Timers.ElapsedEventHandler(ISF_DataReceived_2_0_Burst);
+            components.Add(serialPollTimer);
+            serialPollTimer.Start();
 
-            freedomHandler = new FreedomHandler("SupportingFiles\\FirmwareFiles\\FirmwareFileList.xml");
+            freedomHandler = new FreedomHandler("SupportingFiles/FirmwareFiles/FirmwareFileList.xml");
             // populate the firmware stuffs
             firmwareListBox.DisplayMember = "display";
             // add the items to the list
@@ -243,6 +292,8 @@ namespace MeldaRio
 
             // sets the starting state to find the ISF device
             hostMailState = HOST_MAILBOX_COM_STATE.FINDING;
+
+            checkCommandArgs();
         }
 
         /// <summary>
@@ -833,7 +884,7 @@ namespace MeldaRio
             int timeWaited = 0;
             responseReceived = false;
             ///Generic protocol 2.0 find command
-            serialPort1.Write(definedCommands[(int)DEFINED_PACKETS.mailboxRead], 0, definedCommands[(int)DEFINED_PACKETS.mailboxRead].Length);
+            serialPort1.Write(definedCommands[(int)DEFINED_PACKETS.CI_READ_VERSION], 0, definedCommands[(int)DEFINED_PACKETS.CI_READ_VERSION].Length);
             while (!responseReceived)
             {
                 Thread.Sleep(100);
