@@ -110,8 +110,8 @@ namespace NationalInstruments.UI.WindowsForms
             e.Graphics.DrawString(Name, Font, Brushes.White, 2, 2);
             foreach (ScatterPlot plot in Plots.All.Where(p => p.points.Count > 1 && p.XAxis != null && p.YAxis != null))
             {
-                Range x = plot.XAxis.Fit(plot.points.Select(p => p.X));
-                Range y = plot.YAxis.Fit(plot.points.Select(p => p.Y));
+                Range x = plot.XAxis.Fit(Plots.All.Where(p => p.XAxis == plot.XAxis).SelectMany(p => p.points).Select(p => p.X));
+                Range y = plot.YAxis.Fit(Plots.All.Where(p => p.YAxis == plot.YAxis).SelectMany(p => p.points).Select(p => p.Y));
                 PointF[] line = plot.points.Select(p => new PointF(
                     (float)((p.X - x.Minimum) / (x.Maximum - x.Minimum) * (Width - 1)),
                     (float)((y.Maximum - p.Y) / (y.Maximum - y.Minimum) * (Height - 1)))).ToArray();

@@ -119,6 +119,14 @@ namespace MeldaRio.Tests
             Pump(100);
         }
 
+        /// <summary>Opens the stand-in board's port from the Port tab, as the user does.</summary>
+        public static void Connect(Form form, string port = Board.Port)
+        {
+            Get<ComboBox>(form, "comPortComboBox").Text = port;
+            Click(form, "btnOpenComm");
+            WaitFor(() => Get<Label>(form, "lblISFVer").Text != "", "the board's version");
+        }
+
         /// <summary>Runs the message loop for a while.</summary>
         public static void Pump(int ms)
         {

@@ -341,6 +341,7 @@ namespace MeldaRio
                                 ISF_INIT();
                                 noConButtonToggle(true);
                                 toggleControls(true);
+                                toggleButtonsOnOpen(true);
 
                                 if (!comPortComboBox.Items.Contains(serialPort1.PortName))
                                     comPortComboBox.Items.Add(serialPort1.PortName);
