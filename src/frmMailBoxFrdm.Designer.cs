@@ -256,6 +256,7 @@ namespace MeldaRio
             // comPortComboBox
             // 
             this.comPortComboBox.Name = "comPortComboBox";
+            this.HelpTooltip.SetToolTip(this.comPortComboBox, "Serial port of the FRDM board");
             this.comPortComboBox.Size = new System.Drawing.Size(160, 21);
             // 
             // baudRateComboBox
@@ -340,6 +341,7 @@ namespace MeldaRio
             // 
             this.txtBytes2Write.Enabled = false;
             this.txtBytes2Write.Name = "txtBytes2Write";
+            this.HelpTooltip.SetToolTip(this.txtBytes2Write, "Command packet in hex bytes, for example 01 00 00 00 00 (text after ; is a comment)");
             this.txtBytes2Write.Size = new System.Drawing.Size(300, 21);
             // 
             // btnMBWrite
@@ -455,6 +457,7 @@ namespace MeldaRio
             this.graphsBox.DisplayMember = "name";
             this.graphsBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.graphsBox.Name = "graphsBox";
+            this.HelpTooltip.SetToolTip(this.graphsBox, "Graph to edit");
             this.graphsBox.Size = new System.Drawing.Size(220, 21);
             this.graphsBox.SelectedIndexChanged += new System.EventHandler(this.graphsBox_SelectedIndexChanged);
             // 
@@ -475,6 +478,7 @@ namespace MeldaRio
             // graphNameBox
             // 
             this.graphNameBox.Name = "graphNameBox";
+            this.HelpTooltip.SetToolTip(this.graphNameBox, "Graph name");
             this.graphNameBox.Size = new System.Drawing.Size(120, 20);
             // 
             // yAutoSizeDrop
@@ -484,6 +488,7 @@ namespace MeldaRio
             "Disabled",
             "Enabled"});
             this.yAutoSizeDrop.Name = "yAutoSizeDrop";
+            this.HelpTooltip.SetToolTip(this.yAutoSizeDrop, "Y axis auto scale");
             this.yAutoSizeDrop.Size = new System.Drawing.Size(90, 21);
             this.yAutoSizeDrop.SelectedIndexChanged += new System.EventHandler(this.yAutoSizeDrop_SelectedIndexChanged);
             // 
@@ -508,6 +513,7 @@ namespace MeldaRio
             0,
             -2147483648});
             this.yMinUpDown.Name = "yMinUpDown";
+            this.HelpTooltip.SetToolTip(this.yMinUpDown, "Y axis minimum");
             this.yMinUpDown.Size = new System.Drawing.Size(100, 20);
             // 
             // yMaxUpDown
@@ -524,6 +530,7 @@ namespace MeldaRio
             0,
             -2147483648});
             this.yMaxUpDown.Name = "yMaxUpDown";
+            this.HelpTooltip.SetToolTip(this.yMaxUpDown, "Y axis maximum");
             this.yMaxUpDown.Size = new System.Drawing.Size(100, 20);
             // 
             // graphApplySettings
@@ -538,6 +545,7 @@ namespace MeldaRio
             this.graphPlotsBox.DisplayMember = "name";
             this.graphPlotsBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.graphPlotsBox.Name = "graphPlotsBox";
+            this.HelpTooltip.SetToolTip(this.graphPlotsBox, "Plot to edit");
             this.graphPlotsBox.Size = new System.Drawing.Size(220, 21);
             this.graphPlotsBox.SelectedIndexChanged += new System.EventHandler(this.graphPlotsBox_SelectedIndexChanged);
             // 
@@ -564,6 +572,7 @@ namespace MeldaRio
             // plotNameBox
             // 
             this.plotNameBox.Name = "plotNameBox";
+            this.HelpTooltip.SetToolTip(this.plotNameBox, "Plot name");
             this.plotNameBox.Size = new System.Drawing.Size(120, 20);
             // 
             // colorLayoutPanel
@@ -576,12 +585,14 @@ namespace MeldaRio
             // 
             this.lineColorBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lineColorBox.Name = "lineColorBox";
+            this.HelpTooltip.SetToolTip(this.lineColorBox, "Line color (click to choose)");
             this.lineColorBox.Size = new System.Drawing.Size(40, 20);
             this.lineColorBox.Click += new System.EventHandler(this.lineColorBox_Click);
             // 
             // byteStringBox
             // 
             this.byteStringBox.Name = "byteStringBox";
+            this.HelpTooltip.SetToolTip(this.byteStringBox, "Packet bytes of the plot, comma separated (1 is the first data byte)");
             this.byteStringBox.Size = new System.Drawing.Size(120, 20);
             // 
             // dataBitsUpDown
@@ -597,6 +608,7 @@ namespace MeldaRio
             0,
             0});
             this.dataBitsUpDown.Name = "dataBitsUpDown";
+            this.HelpTooltip.SetToolTip(this.dataBitsUpDown, "Bits of data");
             this.dataBitsUpDown.Size = new System.Drawing.Size(60, 20);
             this.dataBitsUpDown.Value = new decimal(new int[] {
             16,
@@ -611,6 +623,7 @@ namespace MeldaRio
             "Left",
             "Right"});
             this.justComboBox.Name = "justComboBox";
+            this.HelpTooltip.SetToolTip(this.justComboBox, "Bit justification");
             this.justComboBox.Size = new System.Drawing.Size(70, 21);
             // 
             // unitComboBox
@@ -621,6 +634,7 @@ namespace MeldaRio
             "Float",
             "Engineering Fixed"});
             this.unitComboBox.Name = "unitComboBox";
+            this.HelpTooltip.SetToolTip(this.unitComboBox, "Units");
             this.unitComboBox.Size = new System.Drawing.Size(120, 21);
             this.unitComboBox.SelectedIndexChanged += new System.EventHandler(this.unitComboBox_SelectedIndexChanged);
             // 
@@ -661,6 +675,7 @@ namespace MeldaRio
             this.moveToDrop.DisplayMember = "name";
             this.moveToDrop.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.moveToDrop.Name = "moveToDrop";
+            this.HelpTooltip.SetToolTip(this.moveToDrop, "Graph to move the plot to");
             this.moveToDrop.Size = new System.Drawing.Size(120, 21);
             // 
             // moveGraphButton
@@ -709,6 +724,7 @@ namespace MeldaRio
             // newRLIAddressTextBox
             // 
             this.newRLIAddressTextBox.Name = "newRLIAddressTextBox";
+            this.HelpTooltip.SetToolTip(this.newRLIAddressTextBox, "RLI app address (hex)");
             this.newRLIAddressTextBox.Size = new System.Drawing.Size(60, 20);
             // 
             // chooseRLIAddressButton
@@ -728,6 +744,7 @@ namespace MeldaRio
             // slaveAddrBox
             // 
             this.slaveAddrBox.Name = "slaveAddrBox";
+            this.HelpTooltip.SetToolTip(this.slaveAddrBox, "Slave address (hex)");
             this.slaveAddrBox.Size = new System.Drawing.Size(60, 20);
             // 
             // chooseRLISlaveButton
@@ -751,6 +768,7 @@ namespace MeldaRio
             0,
             0});
             this.readStartAddUpDown.Name = "readStartAddUpDown";
+            this.HelpTooltip.SetToolTip(this.readStartAddUpDown, "First register to read");
             this.readStartAddUpDown.Size = new System.Drawing.Size(60, 20);
             // 
             // readNumBytesUpDown
@@ -766,6 +784,7 @@ namespace MeldaRio
             0,
             0});
             this.readNumBytesUpDown.Name = "readNumBytesUpDown";
+            this.HelpTooltip.SetToolTip(this.readNumBytesUpDown, "Number of registers to read");
             this.readNumBytesUpDown.Size = new System.Drawing.Size(60, 20);
             this.readNumBytesUpDown.Value = new decimal(new int[] {
             1,
@@ -795,6 +814,7 @@ namespace MeldaRio
             0,
             0});
             this.writeStartAddUpDown.Name = "writeStartAddUpDown";
+            this.HelpTooltip.SetToolTip(this.writeStartAddUpDown, "First register to write");
             this.writeStartAddUpDown.Size = new System.Drawing.Size(60, 20);
             // 
             // writeNumBytesUpDown
@@ -810,6 +830,7 @@ namespace MeldaRio
             0,
             0});
             this.writeNumBytesUpDown.Name = "writeNumBytesUpDown";
+            this.HelpTooltip.SetToolTip(this.writeNumBytesUpDown, "# of Bytes to Write");
             this.writeNumBytesUpDown.Size = new System.Drawing.Size(60, 20);
             this.writeNumBytesUpDown.Value = new decimal(new int[] {
             1,

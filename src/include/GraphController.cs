@@ -280,10 +280,12 @@ namespace MeldaRio
             {
                 graph.containedGraph = new ScatterGraph();
                 graph.containedGraph.Name = graph.name;
+                YAxis previousYAxis = graph.yAxis;
                 graph.xAxis = new XAxis();
                 graph.yAxis = new YAxis();
                 graph.xAxis.Mode = AxisMode.AutoScaleLoose;
-                graph.yAxis.Mode = AxisMode.AutoScaleLoose;
+                graph.yAxis.Range = previousYAxis.Range;
+                graph.yAxis.Mode = previousYAxis.Mode;
                 graph.containedGraph.XAxes.Add(graph.xAxis);
                 graph.containedGraph.YAxes.Add(graph.yAxis);
                 foreach (PlotContainer plot in graph.plots)
@@ -350,7 +352,7 @@ namespace MeldaRio
                         }
                     }
                     outputBytes = BitConverter.GetBytes(totalData);
-                    if (BitConverter.IsLittleEndian)
+                    if (BitConverter.IsLittleEndian && plot.units == Units.FLOAT)
                     {
                         outputBytes = outputBytes.Reverse().ToArray();
                     }
@@ -359,7 +361,7 @@ namespace MeldaRio
                     {
                         case Units.COUNTS:
                             dataHolder = BitConverter.ToInt32(outputBytes, 0);
-                            dataHolder /= (int)Math.Pow(2, plot.bitsOfData % 32);
+                            dataHolder /= Math.Pow(2, 32 - plot.bitsOfData);
 
                             break;
                         case Units.FLOAT:
@@ -420,7 +422,7 @@ namespace MeldaRio
 
                     }
                     outputBytes = BitConverter.GetBytes(totalData);
-                    if (BitConverter.IsLittleEndian && plot.units != Units.COUNTS)
+                    if (BitConverter.IsLittleEndian && plot.units == Units.FLOAT)
                     {
                         outputBytes = outputBytes.Reverse().ToArray();
                     }
@@ -428,7 +430,7 @@ namespace MeldaRio
                     {
                         case Units.COUNTS:
                             dataHolder = BitConverter.ToInt32(outputBytes, 0);
-                            dataHolder /= (int)Math.Pow(2, plot.bitsOfData % 32);
+                            dataHolder /= Math.Pow(2, 32 - plot.bitsOfData);
                             break;
                         case Units.FLOAT:
                             dataHolder = BitConverter.ToSingle(outputBytes, 0);

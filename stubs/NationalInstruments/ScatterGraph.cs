@@ -32,7 +32,7 @@ namespace NationalInstruments.UI.WindowsForms
 {
     public class Axis
     {
-        public AxisMode Mode { get; set; }
+        public AxisMode Mode { get; set; } = AxisMode.AutoScaleLoose;
         public Range Range { get; set; } = new Range(0, 10);
 
         // the range to draw with: Range when fixed, else the span of the data

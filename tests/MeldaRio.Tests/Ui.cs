@@ -21,7 +21,7 @@ namespace MeldaRio.Tests
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         public static readonly List<string> Shown = new List<string>();
         static readonly Queue<object> answers = new Queue<object>();
-        static System.Windows.Forms.Timer timer;
+        [ThreadStatic] static System.Windows.Forms.Timer timer; // a WinForms timer ticks on the thread that made it
 
         /// <summary>Queues answers: a DialogResult for a message box, a path for a file or folder dialog.</summary>
         public static void Answer(params object[] next)
@@ -69,6 +69,7 @@ namespace MeldaRio.Tests
         public static frmMailBoxFrdm Start()
         {
             Shown.Clear();
+            answers.Clear();
             Answer();
             var form = new frmMailBoxFrdm();
             form.Show();
@@ -87,19 +88,30 @@ namespace MeldaRio.Tests
             return (T)Field(owner, name);
         }
 
+        static FieldInfo FieldOf(object owner, string name)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(name, Any) == null)
+                type = type.BaseType;
+            return type.GetField(name, Any);
+        }
+
         public static object Field(object owner, string name)
         {
-            return owner.GetType().GetField(name, Any).GetValue(owner);
+            return FieldOf(owner, name).GetValue(owner);
         }
 
         public static void SetField(object owner, string name, object value)
         {
-            owner.GetType().GetField(name, Any).SetValue(owner, value);
+            FieldOf(owner, name).SetValue(owner, value);
         }
 
         public static object Call(object owner, string name, params object[] args)
         {
-            return owner.GetType().GetMethod(name, Any).Invoke(owner, args);
+            Type type = owner.GetType();
+            while (type.GetMethod(name, Any) == null)
+                type = type.BaseType;
+            return type.GetMethod(name, Any).Invoke(owner, args);
         }
 
         /// <summary>Clicks a button or menu item of the form and lets the events it starts run.</summary>
