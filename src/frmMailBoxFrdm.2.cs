@@ -462,6 +462,7 @@ namespace MeldaRio
 
             g.plots.Remove(p);
             g2.plots.Add(p);
+            graphController.rebuildGraphs();
 
             graphDebouncing = false;
 

@@ -325,7 +325,7 @@ namespace MeldaRio
                     }
                     foreach (int byteUnused in plot.bytesUsed)
                     {
-                        if (byteUnused <= data.Count && byteUnused >= 0)
+                        if (byteUnused <= data.Count && byteUnused > 0)
                         {
                             plotBytes.Add(data[byteUnused - 1]);
                         }
@@ -394,7 +394,7 @@ namespace MeldaRio
                     returnDict[graph.name + "," + plot.index][1] = xAxisVal;
                     foreach (int byteUnused in plot.bytesUsed)
                     {
-                        if (byteUnused <= data.Count && byteUnused >= 0)
+                        if (byteUnused <= data.Count && byteUnused > 0)
                         {
                             plotBytes.Add(data[byteUnused - 1]);
                         }

@@ -56,6 +56,14 @@ namespace MeldaRio.Tests
                 Assert.Empty(Points(Graphs(form)[0].containedGraph.Plots[3], "Y"));
                 Ui.Click(form, "addGraphButton");
                 Assert.Equal(2, Graphs(form).Count);
+
+                // graphing goes on after the edits, on the new graph too
+                Ui.Get<ComboBox>(form, "graphPlotsBox").SelectedIndex = 3;
+                Ui.Click(form, "moveGraphButton");
+                PlotContainer moved = Graphs(form)[1].plots.Last();
+                Send(form, "01 02 02 00 01 03");
+                Ui.WaitFor(() => Points(Graphs(form)[1].containedGraph.Plots[moved.index], "Y").Length > 5, "points on the moved plot");
+                Send(form, "01 02 02 00 01 00");
             }
             finally
             {

@@ -665,7 +665,6 @@ namespace MeldaRio
             String cmdResponceString = "";
             while (!logBgw.CancellationPending)
             {
-                Application.DoEvents();
 
                 if(_cmdResponseQueue.IsEmpty && _streamResponseQueue.IsEmpty)
                 {
@@ -697,7 +696,6 @@ namespace MeldaRio
                 return;
 
             steamDebouncing = true;
-            Dictionary<string, int> graphIndexDict = buildGraphIndexDict();
             while (!streamBgw.CancellationPending)
             {
                 if(graphPacketsQueue.IsEmpty)
@@ -715,6 +713,7 @@ namespace MeldaRio
                         continue;
                     }
                     graphCleared = false;
+                    Dictionary<string, int> graphIndexDict = buildGraphIndexDict();
                     Dictionary<string, double[]> thisDict = graphController.getPlotValues(thisPacket);
 				    foreach(String newGraphKey in thisDict.Keys)
 				    {
@@ -768,7 +767,6 @@ namespace MeldaRio
             serialWorking = true;
             while ((!serialParseBackground.CancellationPending) && (serialPort1.IsOpen && (serialPort1.BytesToRead > 0)))
             {
-                Application.DoEvents();
                 byte newByte = (byte)serialPort1.ReadByte();
 
                 switch (comState)
