@@ -47,6 +47,9 @@ namespace MeldaRio.Tests
                 Ui.Click(form, "chooseOtherFrdmButton");
                 Assert.Contains("Unable to confirm that selected drive is a Freedom board, continue?", Ui.Shown);
                 Assert.StartsWith(Drive, Ui.Get<TextBox>(form, "otherFrdmSelectedTextBox").Text);
+                Ui.Answer(firmware);
+                Ui.Click(form, "chooseOtherFirmButton");
+                Assert.Equal("kl25z.bin", Ui.Get<TextBox>(form, "otherFirmSelectedTextBox").Text);
                 Ui.Click(form, "programFrdmButton");
                 Assert.Contains("Programming Successful", Ui.Shown);
                 Assert.Equal(File.ReadAllBytes(firmware), File.ReadAllBytes(Flashed));
