@@ -682,7 +682,7 @@ namespace MeldaRio
                     return;
                 }
             }
-            if (things.Count + numberescapes != number)
+            if (things.Count - numberescapes != number)
             {
                 MessageBox.Show("Must enter same number of bytes as \"# of Bytes to Write\" entry");
                 return;
@@ -769,6 +769,7 @@ namespace MeldaRio
         private void clearOtherFrdmButton_Click(object sender, EventArgs e)
         {
             otherFrdmSelectedTextBox.Clear();
+            if (foundFrdmListBox.SelectedItem != null) selectedDevice = (FreedomHandler.Device)foundFrdmListBox.SelectedItem;
 
             if (foundFrdmListBox.Items.Count > 0) foundFrdmListBox.SelectedIndex = 0;
             else selectedDevice = new FreedomHandler.Device();
@@ -825,6 +826,7 @@ namespace MeldaRio
 
             if (result != DialogResult.OK) return;
 
+            firmwareSelectPath = Path.GetDirectoryName(fOpen.FileName);
             selectedFirmware = new FreedomHandler.FirmwareFileInfo() { requiredDevice = FreedomHandler.DeviceType.Any_FRDM, name = fOpen.SafeFileName, path = fOpen.FileName, display =  fOpen.SafeFileName};
 
             otherFirmSelectedTextBox.Text = selectedFirmware.display;
@@ -833,6 +835,7 @@ namespace MeldaRio
         private void clearOtherFirmButton_Click(object sender, EventArgs e)
         {
             otherFirmSelectedTextBox.Clear();
+            firmwareListBox_SelectedIndexChanged(sender, e); // index 0 may be selected already
 
             if (firmwareListBox.Items.Count > 0) firmwareListBox.SelectedIndex = 0;
             else selectedFirmware = new FreedomHandler.FirmwareFileInfo();

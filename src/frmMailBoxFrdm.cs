@@ -429,7 +429,7 @@ namespace MeldaRio
                                 builder.Append(0x7E.ToString("X2") + "  ");
                             }
                         }
-                        else
+                        else if (packetBufferS2[i - 1] != 0x7D) // not the second byte of an escape
                         {
                             builder.Append(packetBufferS2[i].ToString("X2") + "  ");
                         }
@@ -624,6 +624,7 @@ namespace MeldaRio
                     rliTextBox.ScrollToCaret();
                     RLI_Store = new RLI_Holder();
                     RLI_Store.action = RLI_ACTION.NONE;
+                    errorString = "";
                 }
             }
         }

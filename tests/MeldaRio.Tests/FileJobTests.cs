@@ -93,8 +93,13 @@ namespace MeldaRio.Tests
                 var form = Ui.Start();
                 Ui.Answer(Path.Combine(folder, "spec.xml"));
                 Ui.Click(form, "loadSavedSpecToolStripMenuItem");
+                Directory.CreateDirectory(Path.Combine(folder, "fw"));
+                File.WriteAllText(Path.Combine(folder, "fw", "test.bin"), "firmware");
+                Ui.Answer(Path.Combine(folder, "fw", "test.bin"));
+                Ui.Click(form, "chooseOtherFirmButton");
                 Ui.Close(form);
                 Assert.Equal(folder, Setting("GraphSpecPath"));
+                Assert.Equal(Path.Combine(folder, "fw"), Setting("FirmwareListPath"));
 
                 form = Ui.Start();
                 Assert.Equal(folder, Ui.Get<GraphController>(form, "graphController").specificationPath);

@@ -54,6 +54,14 @@ namespace MeldaRio.Tests
                 Assert.Contains("Programming Successful", Ui.Shown);
                 Assert.Equal(File.ReadAllBytes(firmware), File.ReadAllBytes(Flashed));
 
+                // after Clear Other Firmware the list's selected entry is programmed
+                Ui.Answer(Flashed);
+                Ui.Click(form, "chooseOtherFirmButton");
+                Ui.Click(form, "clearOtherFirmButton");
+                Ui.Answer(DialogResult.Cancel);
+                Ui.Click(form, "programFrdmButton");
+                Assert.Contains("The program will now attempt to reprogram the FRDM board with the KL25Z demo, are you sure you want to continue?", Ui.Shown);
+
                 Assert.Equal(FreedomHandler.ProgramResult.FAILURE_NO_Firmware, Ui.Get<FreedomHandler>(form, "freedomHandler").ProgramBoard(Drive,
                     new FreedomHandler.FirmwareFileInfo { name = "missing", path = Path.Combine(Folder, "missing.bin") }));
                 Assert.Contains("No file at specified Firmware path", Ui.Shown);

@@ -105,6 +105,9 @@ namespace MeldaRio.Tests
                 Ui.Click(form, "btnMBWrite");
                 Assert.Contains("\n01  01  01  00  01  ", Text(form, "rtbCmd"));
                 Ui.WaitFor(() => Text(form, "rtbCmd").Contains("01  01  80  01  01  7D"), "the byte written before");
+                command.Text = "01 01 02 20 01 7D";
+                Ui.Click(form, "btnMBWrite");
+                Ui.WaitFor(() => Text(form, "rtbCmd").Contains("-\n01  01  02  20  01  7D  \nProtocol"), "the data bytes alone");
 
                 command.Text = "01 05 01 00 01";
                 Ui.Click(form, "btnMBWrite");
@@ -165,11 +168,17 @@ namespace MeldaRio.Tests
                 Ui.Get<TextBox>(form, "writeRLIBytesBox").Text = "0A,0B,0C";
                 Ui.Click(form, "writeRLIButton");
                 Ui.WaitFor(() => Text(form, "rliTextBox").Contains("---Register Write Successful---\n3 Registers written"), "the write");
+                // a value that is escaped on the line is still one register
+                Ui.Get<NumericUpDown>(form, "writeStartAddUpDown").Value = 0x13;
+                Ui.Get<NumericUpDown>(form, "writeNumBytesUpDown").Value = 1;
+                Ui.Get<TextBox>(form, "writeRLIBytesBox").Text = "7E";
+                Ui.Click(form, "writeRLIButton");
+                Ui.WaitFor(() => Text(form, "rliTextBox").Contains("1 Registers written"), "the escaped write");
 
                 Ui.Get<NumericUpDown>(form, "readStartAddUpDown").Value = 0x10;
-                Ui.Get<NumericUpDown>(form, "readNumBytesUpDown").Value = 3;
+                Ui.Get<NumericUpDown>(form, "readNumBytesUpDown").Value = 4;
                 Ui.Click(form, "readRLIButton");
-                Ui.WaitFor(() => Text(form, "rliTextBox").Contains("3 Registers read\n0A 0B 0C"), "the registers written");
+                Ui.WaitFor(() => Text(form, "rliTextBox").Contains("4 Registers read\n0A 0B 0C 7E"), "the registers written");
 
                 Ui.Get<TextBox>(form, "slaveAddrBox").Text = "1DD";
                 Ui.Click(form, "chooseRLISlaveButton");
@@ -181,6 +190,10 @@ namespace MeldaRio.Tests
                 Assert.Equal("0x05", Ui.Get<TextBox>(form, "currentRLIAddressTextBox").Text);
                 Ui.Click(form, "readRLIButton");
                 Ui.WaitFor(() => Text(form, "rliTextBox").Contains("ERROR - Register Read Unsuccessful"), "the error reply");
+                // the next good reply is not marked as an error
+                Ui.Get<ComboBox>(form, "txtBytes2Write").Text = "01 00 00 00 00";
+                Ui.Click(form, "btnMBWrite");
+                Ui.WaitFor(() => Text(form, "rtbCmd").Contains("Device Response\n01  00  82"), "the version reply unmarked");
             }
             finally
             {
