@@ -460,6 +460,13 @@ namespace MeldaRio
             GraphContainer g = (GraphContainer)graphsBox.SelectedItem;
             GraphContainer g2 = (GraphContainer)moveToDrop.SelectedItem;
 
+            if (p.xAxisHolder == true)
+            {
+                MessageBox.Show("You cannot move the X-Axis information");
+                graphDebouncing = false;
+                return;
+            }
+
             g.plots.Remove(p);
             g2.plots.Add(p);
             graphController.rebuildGraphs();

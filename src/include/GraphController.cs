@@ -342,13 +342,13 @@ namespace MeldaRio
                         {
                             if (plot.bitsOfData % 8 > 0)
                             {
-                                totalData = totalData << (plot.bitsOfData % 7);
+                                totalData = totalData << (8 - plot.bitsOfData % 8);
                                 totalData |= 0x80000000;
                             }
                         }
                         else
                         {
-                            totalData = totalData << (plot.bitsOfData % 8);
+                            totalData = totalData << ((8 - plot.bitsOfData % 8) % 8);
                         }
                     }
                     outputBytes = BitConverter.GetBytes(totalData);
@@ -411,13 +411,13 @@ namespace MeldaRio
                         {
                             if (plot.bitsOfData % 8 > 0)
                             {
-                                totalData = totalData << (plot.bitsOfData % 7);
+                                totalData = totalData << (8 - plot.bitsOfData % 8);
                                 totalData |= 0x80000000;
                             }
                         }
                         else
                         {
-                            totalData = totalData << (plot.bitsOfData % 8);
+                            totalData = totalData << ((8 - plot.bitsOfData % 8) % 8);
                         }
 
                     }

@@ -90,6 +90,7 @@ namespace MeldaRio.Tests
             File.Copy("SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml", Path.Combine(folder, "spec.xml"));
             try
             {
+                File.Delete("SupportingFiles/Settings.xml"); // a missing settings file is made again
                 var form = Ui.Start();
                 Ui.Answer(Path.Combine(folder, "spec.xml"));
                 Ui.Click(form, "loadSavedSpecToolStripMenuItem");

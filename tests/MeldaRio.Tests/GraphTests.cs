@@ -135,6 +135,11 @@ namespace MeldaRio.Tests
                 Assert.Contains("You may not remove the last graph from the list", Ui.Shown);
                 Ui.Click(form, "removePlotButton");
                 Assert.Contains("You cannot delete the X-Axis information", Ui.Shown);
+                Ui.Click(form, "addGraphButton");
+                Ui.Get<ComboBox>(form, "graphsBox").SelectedIndex = 0;
+                Ui.Get<ComboBox>(form, "graphPlotsBox").SelectedIndex = 0;
+                Ui.Click(form, "moveGraphButton");
+                Assert.All(Graphs(form), g => Assert.Single(g.plots, p => p.xAxisHolder));
 
                 Ui.Get<ComboBox>(form, "graphPlotsBox").SelectedIndex = 1;
                 Ui.Get<TextBox>(form, "plotNameBox").Text = "Y";
@@ -157,7 +162,6 @@ namespace MeldaRio.Tests
                 Assert.Contains("Parsing of byte string failed, please enter a comma seperated list of integers", Ui.Shown);
                 Assert.Equal(new[] { 1, 2 }, Graphs(form)[0].plots[1].bytesUsed);
 
-                Ui.Click(form, "addGraphButton");
                 Ui.Get<ComboBox>(form, "graphsBox").SelectedIndex = 1;
                 Ui.Get<TextBox>(form, "graphNameBox").Text = "Accelerometer";
                 Ui.Shown.Clear();
@@ -216,6 +220,17 @@ namespace MeldaRio.Tests
             Assert.Equal(new[] { 5.0, 5.0 }, values["G,1"]);
             Assert.Equal(new[] { 3.0, 5.0 }, values["G,2"]);
             Assert.Equal(new[] { 5.0, 5.0 }, values["G,3"]);
+
+            // right-justified: 10 bits in two bytes, sign-extended, on the X axis and on plots
+            var right = new GraphContainer("R") { plots = new List<PlotContainer>() };
+            right.plots.Add(new PlotContainer("X Axis", true, new[] { 1, 2 }, 10, BitJustification.RIGHT, Units.COUNTS, 0, true, System.Drawing.Color.Red));
+            right.plots.Add(new PlotContainer("Negative", false, new[] { 1, 2 }, 10, BitJustification.RIGHT, Units.COUNTS, 0, true, System.Drawing.Color.Red));
+            right.plots.Add(new PlotContainer("Positive", false, new[] { 3, 4 }, 10, BitJustification.RIGHT, Units.COUNTS, 0, true, System.Drawing.Color.Red));
+            controller.graphs.Add(right);
+            controller.rebuildGraphs();
+            values = controller.getPlotValues(new List<byte> { 0xFF, 0x80, 0x01, 0x23 });
+            Assert.Equal(new[] { -128.0, -128.0 }, values["R,1"]);
+            Assert.Equal(new[] { 291.0, -128.0 }, values["R,2"]);
         }
     }
 }

@@ -78,6 +78,9 @@ namespace MeldaRio
         const byte ESC_START_XOR = 0x5E;
         const byte ESC_ESC_XOR = 0x5D;
 
+        // written when SupportingFiles/Settings.xml is missing: the settings that are read and saved, all empty
+        const String defaultSettingsXML = "<Settings><Setting Name=\"GraphSpecPath\" /><Setting Name=\"CommandListPath\" /><Setting Name=\"FirmwareListPath\" /></Settings>";
+
         HOST_MAILBOX_COM_STATE hostMailState;
         Packet_Parser_2_0_State comState;
         ObservableCollection<ISF_Packet_2_0> unhandledPackets;
@@ -139,7 +142,7 @@ namespace MeldaRio
             XmlDocument settingsDoc = new XmlDocument();
             settingsDoc.XmlResolver = null;
             if (!File.Exists("SupportingFiles/Settings.xml"))
-                File.Create("SupportingFiles/Settings.xml");
+                File.WriteAllText("SupportingFiles/Settings.xml", defaultSettingsXML);
             settingsDoc.Load("SupportingFiles/Settings.xml");
             XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'GraphSpecPath']");
             String specPath = settingsXMLNode.InnerText;
@@ -164,7 +167,7 @@ namespace MeldaRio
             XmlDocument settingsDoc = new XmlDocument();
             settingsDoc.XmlResolver = null;
             if (!File.Exists("SupportingFiles/Settings.xml"))
-                File.Create("SupportingFiles/Settings.xml");
+                File.WriteAllText("SupportingFiles/Settings.xml", defaultSettingsXML);
             settingsDoc.Load("SupportingFiles/Settings.xml");
             if (Directory.Exists(graphController.specificationPath))
             {
@@ -753,8 +756,9 @@ namespace MeldaRio
             
         private void ISF_DataReceived_2_0_Burst(Object sender, EventArgs e)
         {
-            if (!serialParseBackground.IsBusy)
-                serialParseBackground.RunWorkerAsync();
+            lock (serialParseBackground)
+                if (!serialParseBackground.IsBusy)
+                    serialParseBackground.RunWorkerAsync();
         }
 
         /// <summary>
