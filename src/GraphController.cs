@@ -53,9 +53,9 @@ namespace MeldaRio
                 xmlSelectForm.Multiselect = false;
                 checkSpecPath();
                 xmlSelectForm.InitialDirectory = specificationPath;
-                DialogResult compiledResult = xmlSelectForm.ShowDialog();
+                DialogResult dialogResult = xmlSelectForm.ShowDialog();
                 //occurs when the user presses "ok" instead of cancel
-                switch (compiledResult)
+                switch (dialogResult)
                 {
                     case DialogResult.OK:
                         xmlSpecDoc.Load(xmlSelectForm.FileName);
@@ -169,11 +169,11 @@ namespace MeldaRio
             xmlSaveForm.RestoreDirectory = true;
             checkSpecPath();         
             xmlSaveForm.InitialDirectory = specificationPath;
-            DialogResult compiledResult = xmlSaveForm.ShowDialog();
+            DialogResult dialogResult = xmlSaveForm.ShowDialog();
 
             XmlDocument xmlSpecDoc;
             //occurs when the user presses "ok" instead of cancel
-            switch (compiledResult)
+            switch (dialogResult)
             {
                 case DialogResult.OK:
                     xmlSpecDoc = buildGraphSpecXML();
@@ -323,11 +323,11 @@ namespace MeldaRio
                     {
                         continue;
                     }
-                    foreach (int byteUnused in plot.bytesUsed)
+                    foreach (int byteUsed in plot.bytesUsed)
                     {
-                        if (byteUnused <= data.Count && byteUnused > 0)
+                        if (byteUsed <= data.Count && byteUsed > 0)
                         {
-                            plotBytes.Add(data[byteUnused - 1]);
+                            plotBytes.Add(data[byteUsed - 1]);
                         }
                     }
                     dataHolder = new double();
@@ -392,11 +392,11 @@ namespace MeldaRio
                     plotBytes = new List<byte>();
                     returnDict.Add(graph.name + "," + plot.index, new double[2]);
                     returnDict[graph.name + "," + plot.index][1] = xAxisVal;
-                    foreach (int byteUnused in plot.bytesUsed)
+                    foreach (int byteUsed in plot.bytesUsed)
                     {
-                        if (byteUnused <= data.Count && byteUnused > 0)
+                        if (byteUsed <= data.Count && byteUsed > 0)
                         {
-                            plotBytes.Add(data[byteUnused - 1]);
+                            plotBytes.Add(data[byteUsed - 1]);
                         }
                     }
                     totalData = 0;

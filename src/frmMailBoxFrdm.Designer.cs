@@ -992,7 +992,7 @@ namespace MeldaRio
             this.Text = "MeldaRio";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMailBoxFrdm_FormClosing);
             this.Load += new System.EventHandler(this.frmMailBoxFrdm_ISF_Demo_Load);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.frmMailBoxFrd_MouseMove);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.frmMailBoxFrdm_MouseMove);
             this.menuStrip1.ResumeLayout(false);
             this.tabControl1.ResumeLayout(false);
             this.portTab.ResumeLayout(false);

@@ -659,7 +659,7 @@ namespace MeldaRio
             byte start = 0x00;//start at zero 
             number = (byte)writeNumBytesUpDown.Value;
             start = (byte)writeStartAddUpDown.Value;
-            List<byte> things = new List<byte>();
+            List<byte> registerBytes = new List<byte>();
             int numberescapes = 0;
             foreach (string s in writeRLIBytesBox.Text.Split(','))
             {
@@ -668,19 +668,19 @@ namespace MeldaRio
                 {
                     if (b == 0x7E)
                     {
-                        things.Add(0x7D);
-                        things.Add(0x5E);
+                        registerBytes.Add(0x7D);
+                        registerBytes.Add(0x5E);
                         numberescapes++;
                     }
                     else if (b == 0x7D)
                     {
-                        things.Add(0x7D);
-                        things.Add(0x5D);
+                        registerBytes.Add(0x7D);
+                        registerBytes.Add(0x5D);
                         numberescapes++;
                     }
                     else
                     {
-                        things.Add(b);
+                        registerBytes.Add(b);
                     }
                 }
                 else
@@ -689,7 +689,7 @@ namespace MeldaRio
                     return;
                 }
             }
-            if (things.Count - numberescapes != number)
+            if (registerBytes.Count - numberescapes != number)
             {
                 MessageBox.Show("Must enter same number of bytes as \"# of Bytes to Write\" entry");
                 return;
@@ -699,11 +699,11 @@ namespace MeldaRio
             RLI_Store.action = RLI_ACTION.WRITE;
             for (int i = 0; i < number; i++)
             {
-                RLI_Store.values.Add(new RLI_Val { address = (byte)(start + i), value = things[i] });
+                RLI_Store.values.Add(new RLI_Val { address = (byte)(start + i), value = registerBytes[i] });
             }
-            things.Insert(0, start);
+            registerBytes.Insert(0, start);
             number++;
-            ISF_SendPacket(0x01, RLI_APP_ADDR, 0x07, number, 0x00, things);
+            ISF_SendPacket(0x01, RLI_APP_ADDR, 0x07, number, 0x00, registerBytes);
         }
 
         private void refreshFrdmListButton_Click(object sender, EventArgs e)

@@ -94,10 +94,10 @@ namespace MeldaRio
         bool recording;
         bool streamWritePerformed;
         int scrollCount;
-        bool IsShown;
-        bool IsShown2;
+        bool saveTooltipShown;
+        bool stopTooltipShown;
         bool graphDebouncing;
-        bool steamDebouncing;
+        bool streamDebouncing;
         bool serialWorking;
         int prevSelected;
         String errorString = "";
@@ -695,10 +695,10 @@ namespace MeldaRio
         
         private void streamBgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            if(steamDebouncing == true)
+            if(streamDebouncing == true)
                 return;
 
-            steamDebouncing = true;
+            streamDebouncing = true;
             while (!streamBgw.CancellationPending)
             {
                 if(graphPacketsQueue.IsEmpty)
@@ -730,7 +730,7 @@ namespace MeldaRio
                 }
             }
             graphPacketsQueue = new ConcurrentQueue<List<byte>>();
-            steamDebouncing = false;
+            streamDebouncing = false;
         }
 
 

@@ -332,9 +332,9 @@ namespace MeldaRio
 
             try
             {
-                List<byte> packetBufferS2 = new List<byte>(); // byte stuffed packet
+                List<byte> stuffedPacket = new List<byte>(); // byte stuffed packet
 
-                packetBufferS2.Add(0x7E); // starter byte for byte  stuffing
+                stuffedPacket.Add(0x7E); // starter byte for byte  stuffing
 
                 List<byte> packetBufferPreStuff = new List<byte>();
                 packetBufferPreStuff.AddRange(parseWriteData(txtBytes2Write.Text));
@@ -355,8 +355,8 @@ namespace MeldaRio
                     {
                         if (packetBufferPreStuff[j] == 0x7D && (packetBufferPreStuff[j + 1] == 0x5E || packetBufferPreStuff[j + 1] == 0x5D))
                         {
-                            packetBufferS2.Add(packetBufferPreStuff[j]);
-                            packetBufferS2.Add(packetBufferPreStuff[j + 1]);
+                            stuffedPacket.Add(packetBufferPreStuff[j]);
+                            stuffedPacket.Add(packetBufferPreStuff[j + 1]);
                             j++;
                         }
                         else
@@ -364,15 +364,15 @@ namespace MeldaRio
                             switch (packetBufferPreStuff[j])
                             {
                                 case 0x7E:
-                                    packetBufferS2.Add(0x7D);
-                                    packetBufferS2.Add(0x5E);
+                                    stuffedPacket.Add(0x7D);
+                                    stuffedPacket.Add(0x5E);
                                     break;
                                 case 0x7D:
-                                    packetBufferS2.Add(0x7D);
-                                    packetBufferS2.Add(0x5D);
+                                    stuffedPacket.Add(0x7D);
+                                    stuffedPacket.Add(0x5D);
                                     break;
                                 default:
-                                    packetBufferS2.Add(packetBufferPreStuff[j]);
+                                    stuffedPacket.Add(packetBufferPreStuff[j]);
                                     break;
                             }
                         }
@@ -382,21 +382,21 @@ namespace MeldaRio
                         switch (packetBufferPreStuff[j])
                         {
                             case 0x7E:
-                                packetBufferS2.Add(0x7D);
-                                packetBufferS2.Add(0x5E);
+                                stuffedPacket.Add(0x7D);
+                                stuffedPacket.Add(0x5E);
                                 break;
                             case 0x7D:
-                                packetBufferS2.Add(0x7D);
-                                packetBufferS2.Add(0x5D);
+                                stuffedPacket.Add(0x7D);
+                                stuffedPacket.Add(0x5D);
                                 break;
                             default:
-                                packetBufferS2.Add(packetBufferPreStuff[j]);
+                                stuffedPacket.Add(packetBufferPreStuff[j]);
                                 break;
                         }
                     }
                 }
 
-                packetBufferS2.Add(0x7E); // ending byte for byte stuffing
+                stuffedPacket.Add(0x7E); // ending byte for byte stuffing
 
                 StringBuilder byteBuilder = new StringBuilder();
                 StringBuilder builder = new StringBuilder();
@@ -405,33 +405,33 @@ namespace MeldaRio
                 {
                     _cmdResponseQueue.Enqueue("-Writing To Device-" + Environment.NewLine);
                 }
-                for (int i = 0; i < packetBufferS2.Count; i++) // fill up string of data to write to com
+                for (int i = 0; i < stuffedPacket.Count; i++) // fill up string of data to write to com
                 {
                     if (recording)
                     {
-                        byteBuilder.Append(packetBufferS2[i].ToString("X2") + "  ");
+                        byteBuilder.Append(stuffedPacket[i].ToString("X2") + "  ");
                     }
                     //Filter the byte stuffing bytes out from the textbox display if checkbox is set.
                     if (showOnlyDataBox.Checked == false)
                     {
-                        builder.Append(packetBufferS2[i].ToString("X2") + "  ");
+                        builder.Append(stuffedPacket[i].ToString("X2") + "  ");
                     }
-                    else if (packetBufferS2[i] != 0x7E)
+                    else if (stuffedPacket[i] != 0x7E)
                     {
-                        if (packetBufferS2[i] == 0x7D)
+                        if (stuffedPacket[i] == 0x7D)
                         {
-                            if (packetBufferS2[i + 1] == 0x5D)
+                            if (stuffedPacket[i + 1] == 0x5D)
                             {
                                 builder.Append(0x7D.ToString("X2") + "  ");
                             }
-                            else if (packetBufferS2[i + 1] == 0x5E)
+                            else if (stuffedPacket[i + 1] == 0x5E)
                             {
                                 builder.Append(0x7E.ToString("X2") + "  ");
                             }
                         }
-                        else if (packetBufferS2[i - 1] != 0x7D) // not the second byte of an escape
+                        else if (stuffedPacket[i - 1] != 0x7D) // not the second byte of an escape
                         {
-                            builder.Append(packetBufferS2[i].ToString("X2") + "  ");
+                            builder.Append(stuffedPacket[i].ToString("X2") + "  ");
                         }
                     }
                 }
@@ -441,7 +441,7 @@ namespace MeldaRio
                 }
                 rtbCmd.AppendText(builder.ToString());
                 rtbCmd.ScrollToCaret();
-                serialPort1.Write(packetBufferS2.ToArray(), 0, packetBufferS2.Count);
+                serialPort1.Write(stuffedPacket.ToArray(), 0, stuffedPacket.Count);
                 if (autoIncreCheck.Checked == true && txtBytes2Write.Items.Count - 1 > txtBytes2Write.SelectedIndex)
                 {
                     txtBytes2Write.SelectedIndex += 1;
@@ -477,9 +477,9 @@ namespace MeldaRio
                 int family = Families[0];
 
                 int value16 = (int)BitConverter.ToInt16(revisions, 0);
-                int family3Bits = (value16 & 0xE000) >> 13;
+                int revision3Bits = (value16 & 0xE000) >> 13;
 
-                lblISFVer.Text = family.ToString() + " . " + family3Bits.ToString(); // Post Silicon version numbers
+                lblISFVer.Text = family.ToString() + " . " + revision3Bits.ToString(); // Post Silicon version numbers
                 isISFResponse = false;
                 return;
             }
@@ -812,41 +812,41 @@ namespace MeldaRio
                             , MessageBoxButtons.OK);
         }
 
-        private void frmMailBoxFrd_MouseMove(object sender, MouseEventArgs e)
+        private void frmMailBoxFrdm_MouseMove(object sender, MouseEventArgs e)
         {
             Control control = GetChildAtPoint(e.Location);
             if (control != null)
             {
                 if (control == this.btnSave)
                 {
-                    if (IsShown == false)
+                    if (saveTooltipShown == false)
                     {
                         string tip = this.HelpTooltip.GetToolTip(this.btnSave);
                         this.HelpTooltip.Show(tip, this.btnSave, (this.btnSave.Width / 2), (this.btnSave.Height / 2));
-                        IsShown = true;
+                        saveTooltipShown = true;
                     }
                 }
                 if (control == this.btnStop)
                 {
-                    if (IsShown2 == false)
+                    if (stopTooltipShown == false)
                     {
                         string tip = this.HelpTooltip.GetToolTip(this.btnStop);
                         this.HelpTooltip.Show(tip, this.btnStop, (this.btnStop.Width / 2), (this.btnStop.Height / 2));
-                        IsShown2 = true;
+                        stopTooltipShown = true;
                     }
                 }
             }
             else
             {
-                if (IsShown)
+                if (saveTooltipShown)
                 {
                     HelpTooltip.Hide(this.btnSave);
-                    IsShown = false;
+                    saveTooltipShown = false;
                 }
-                else if (IsShown2)
+                else if (stopTooltipShown)
                 {
                     HelpTooltip.Hide(this.btnStop);
-                    IsShown2 = false;
+                    stopTooltipShown = false;
                 }
             }
 

@@ -126,7 +126,7 @@ namespace MeldaRio.Tests
                 // a disabled button takes no mouse events: the form shows its tooltip
                 var save = Ui.Get<Button>(form, "btnSave");
                 Ui.Call(form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, save.Left + 5, save.Top + 5, 0));
-                Assert.True((bool)Ui.Field(form, "IsShown"));
+                Assert.True((bool)Ui.Field(form, "saveTooltipShown"));
                 Assert.NotEqual("", Ui.Get<ToolTip>(form, "HelpTooltip").GetToolTip(save));
 
                 Ui.Get<RichTextBox>(form, "rtbCmd").Text = "command";
