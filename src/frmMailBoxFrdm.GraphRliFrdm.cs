@@ -554,7 +554,7 @@ namespace MeldaRio
 
         private void unitComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (unitComboBox.SelectedIndex == 2)
+            if (unitComboBox.SelectedIndex == (int)Units.ENGFIXED)
             {
                 engSettingsGroup.Enabled = true;
                 integerBitsUpDown.Value = 1;
@@ -631,7 +631,7 @@ namespace MeldaRio
                 RLI_Store.values = new List<RLI_Val> { 
 					new RLI_Val { address = 0x00 , value = v}
 				};
-                ISF_SendPacket(0x01, RLI_APP_ADDR, 0x02, 0x00, 0x03, new List<byte> { v, 0x00, 0x00 });
+                ISF_SendPacket((byte)KNOWN_PROTOCOLS.COMMAND_INTERPRETER, RLI_APP_ADDR, (byte)CI_CMD.CI_CMD_WRITE_CONFIG, 0x00, 0x03, new List<byte> { v, 0x00, 0x00 });
             }
             else
             {
@@ -651,7 +651,7 @@ namespace MeldaRio
             {
                 RLI_Store.values.Add(new RLI_Val { address = (byte)i });
             }
-            ISF_SendPacket(0x01, RLI_APP_ADDR, 0x08, 0x01, number, new List<byte> { start });
+            ISF_SendPacket((byte)KNOWN_PROTOCOLS.COMMAND_INTERPRETER, RLI_APP_ADDR, (byte)CI_CMD.CI_CMD_READ_REGISTER, 0x01, number, new List<byte> { start });
         }
         private void writeRLIButton_Click(object sender, EventArgs e)
         {
@@ -666,16 +666,16 @@ namespace MeldaRio
                 byte b;
                 if (Byte.TryParse(s, System.Globalization.NumberStyles.AllowHexSpecifier, null, out b))
                 {
-                    if (b == 0x7E)
+                    if (b == START_BYTE)
                     {
-                        registerBytes.Add(0x7D);
-                        registerBytes.Add(0x5E);
+                        registerBytes.Add(ESCAPE);
+                        registerBytes.Add(ESC_START_XOR);
                         numberescapes++;
                     }
-                    else if (b == 0x7D)
+                    else if (b == ESCAPE)
                     {
-                        registerBytes.Add(0x7D);
-                        registerBytes.Add(0x5D);
+                        registerBytes.Add(ESCAPE);
+                        registerBytes.Add(ESC_ESC_XOR);
                         numberescapes++;
                     }
                     else
@@ -703,7 +703,7 @@ namespace MeldaRio
             }
             registerBytes.Insert(0, start);
             number++;
-            ISF_SendPacket(0x01, RLI_APP_ADDR, 0x07, number, 0x00, registerBytes);
+            ISF_SendPacket((byte)KNOWN_PROTOCOLS.COMMAND_INTERPRETER, RLI_APP_ADDR, (byte)CI_CMD.CI_CMD_WRITE_REGISTER, number, 0x00, registerBytes);
         }
 
         private void refreshFrdmListButton_Click(object sender, EventArgs e)

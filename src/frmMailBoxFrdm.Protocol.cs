@@ -194,13 +194,13 @@ namespace MeldaRio
         private String GetISFversion()
         {
             List<byte> versionReq = new List<byte>();
-            versionReq.Add(0x7E);
+            versionReq.Add(START_BYTE);
             versionReq.Add(0x01);
             versionReq.Add(0x00);
             versionReq.Add(0x00);
             versionReq.Add(0x00);
             versionReq.Add(0x00);
-            versionReq.Add(0x7E);
+            versionReq.Add(START_BYTE);
             serialPort1.Write(versionReq.ToArray(), 0, versionReq.Count);
             isISFResponse = true;
             return "";
@@ -463,11 +463,11 @@ namespace MeldaRio
                             break;
                         }
 
-                        switch (response_bits)
+                        switch ((CI_RESPONSE)response_bits)
                         {
-                            case 0x00:
-                            case 0x02:
-                            case 0x40:
+                            case CI_RESPONSE.CI_ERROR_NONE:
+                            case CI_RESPONSE.CI_VERSION_RESPONSE:
+                            case CI_RESPONSE.CI_RESP_QUICKREAD:
                                 // All these packets check out, but we need different handling
                                 byte thisAddress = thisPacket.contents[0];
                                 switch (thisAddress)

@@ -334,7 +334,7 @@ namespace MeldaRio
             {
                 List<byte> stuffedPacket = new List<byte>(); // byte stuffed packet
 
-                stuffedPacket.Add(0x7E); // starter byte for byte  stuffing
+                stuffedPacket.Add(START_BYTE); // starter byte for byte  stuffing
 
                 List<byte> packetBufferPreStuff = new List<byte>();
                 packetBufferPreStuff.AddRange(parseWriteData(txtBytes2Write.Text));
@@ -346,14 +346,14 @@ namespace MeldaRio
                 }
 
                 //clean packetBuffer from false _terminated bytes
-                packetBufferPreStuff.RemoveAll(bu => bu == 0x7E);
+                packetBufferPreStuff.RemoveAll(bu => bu == START_BYTE);
 
                 //byte stuff packetBuffer
                 for (int j = 0; j < packetBufferPreStuff.Count; j++)
                 {
                     if (j + 1 < packetBufferPreStuff.Count)
                     {
-                        if (packetBufferPreStuff[j] == 0x7D && (packetBufferPreStuff[j + 1] == 0x5E || packetBufferPreStuff[j + 1] == 0x5D))
+                        if (packetBufferPreStuff[j] == ESCAPE && (packetBufferPreStuff[j + 1] == ESC_START_XOR || packetBufferPreStuff[j + 1] == ESC_ESC_XOR))
                         {
                             stuffedPacket.Add(packetBufferPreStuff[j]);
                             stuffedPacket.Add(packetBufferPreStuff[j + 1]);
@@ -363,13 +363,13 @@ namespace MeldaRio
                         {
                             switch (packetBufferPreStuff[j])
                             {
-                                case 0x7E:
-                                    stuffedPacket.Add(0x7D);
-                                    stuffedPacket.Add(0x5E);
+                                case START_BYTE:
+                                    stuffedPacket.Add(ESCAPE);
+                                    stuffedPacket.Add(ESC_START_XOR);
                                     break;
-                                case 0x7D:
-                                    stuffedPacket.Add(0x7D);
-                                    stuffedPacket.Add(0x5D);
+                                case ESCAPE:
+                                    stuffedPacket.Add(ESCAPE);
+                                    stuffedPacket.Add(ESC_ESC_XOR);
                                     break;
                                 default:
                                     stuffedPacket.Add(packetBufferPreStuff[j]);
@@ -381,13 +381,13 @@ namespace MeldaRio
                     {
                         switch (packetBufferPreStuff[j])
                         {
-                            case 0x7E:
-                                stuffedPacket.Add(0x7D);
-                                stuffedPacket.Add(0x5E);
+                            case START_BYTE:
+                                stuffedPacket.Add(ESCAPE);
+                                stuffedPacket.Add(ESC_START_XOR);
                                 break;
-                            case 0x7D:
-                                stuffedPacket.Add(0x7D);
-                                stuffedPacket.Add(0x5D);
+                            case ESCAPE:
+                                stuffedPacket.Add(ESCAPE);
+                                stuffedPacket.Add(ESC_ESC_XOR);
                                 break;
                             default:
                                 stuffedPacket.Add(packetBufferPreStuff[j]);
@@ -396,7 +396,7 @@ namespace MeldaRio
                     }
                 }
 
-                stuffedPacket.Add(0x7E); // ending byte for byte stuffing
+                stuffedPacket.Add(START_BYTE); // ending byte for byte stuffing
 
                 StringBuilder byteBuilder = new StringBuilder();
                 StringBuilder builder = new StringBuilder();
@@ -416,20 +416,20 @@ namespace MeldaRio
                     {
                         builder.Append(stuffedPacket[i].ToString("X2") + "  ");
                     }
-                    else if (stuffedPacket[i] != 0x7E)
+                    else if (stuffedPacket[i] != START_BYTE)
                     {
-                        if (stuffedPacket[i] == 0x7D)
+                        if (stuffedPacket[i] == ESCAPE)
                         {
-                            if (stuffedPacket[i + 1] == 0x5D)
+                            if (stuffedPacket[i + 1] == ESC_ESC_XOR)
                             {
-                                builder.Append(0x7D.ToString("X2") + "  ");
+                                builder.Append(ESCAPE.ToString("X2") + "  ");
                             }
-                            else if (stuffedPacket[i + 1] == 0x5E)
+                            else if (stuffedPacket[i + 1] == ESC_START_XOR)
                             {
-                                builder.Append(0x7E.ToString("X2") + "  ");
+                                builder.Append(START_BYTE.ToString("X2") + "  ");
                             }
                         }
-                        else if (stuffedPacket[i - 1] != 0x7D) // not the second byte of an escape
+                        else if (stuffedPacket[i - 1] != ESCAPE) // not the second byte of an escape
                         {
                             builder.Append(stuffedPacket[i].ToString("X2") + "  ");
                         }
