@@ -67,7 +67,6 @@ namespace MeldaRio
             }
             XmlNode graphNode = xmlSpecDoc.ChildNodes[1];
             GraphContainer graphContainer;
-            XmlNode plotNode;
             graphs = new List<GraphContainer>();
             foreach (XmlNode xmlChild in graphNode)
             {
@@ -78,7 +77,6 @@ namespace MeldaRio
                         graphContainer.plots = new List<PlotContainer>();
                         foreach (XmlNode plotChild in xmlChild)
                         {
-                            plotNode = plotChild;
                             switch (plotChild.Name)
                             {
                                 case "Name":
@@ -94,7 +92,7 @@ namespace MeldaRio
                                     bool plotSigned = false;
                                     BitJustification plotJust = BitJustification.LEFT;
                                     Color plotColor = new Color();
-                                    foreach (XmlNode plotDetailChild in plotNode)
+                                    foreach (XmlNode plotDetailChild in plotChild)
                                     {
                                         switch (plotDetailChild.Name)
                                         {
@@ -330,13 +328,13 @@ namespace MeldaRio
                             plotBytes.Add(data[byteUsed - 1]);
                         }
                     }
-                    dataHolder = new double();
+                    dataHolder = 0;
                     totalData = 0;
                     for (int i = 0; i < plotBytes.Count; i++)
                     {
                         totalData |= (uint)plotBytes[i] << ((3 - i) * 8);
                     }
-                    if (plot.just == BitJustification.RIGHT && plot.just == BitJustification.RIGHT)
+                    if (plot.just == BitJustification.RIGHT)
                     {
                         if ((totalData & 0x80000000) == 0x80000000 && plot.units != Units.ENGFIXED)
                         {

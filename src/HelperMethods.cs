@@ -15,7 +15,7 @@ namespace MeldaRio
             colorList = new List<KnownColor>();
             colorList.AddRange((KnownColor[])Enum.GetValues(typeof(KnownColor)));
             colorList = (from x in colorList
-                         where !Color.FromKnownColor(x).IsSystemColor && (int)x > (int)KnownColor.Transparent
+                         where !Color.FromKnownColor(x).IsSystemColor && x > KnownColor.Transparent
                          select x).ToList();
         }
         public static Color makeRandomColor()

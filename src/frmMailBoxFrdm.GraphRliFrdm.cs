@@ -524,7 +524,6 @@ namespace MeldaRio
                     break;
 
                 case "Disabled":
-                    g = (GraphContainer)graphsBox.SelectedItem;
                     g.yAxis.Mode = AxisMode.Fixed;
                     g.yAxis.Range = new NationalInstruments.UI.Range((double)yMinUpDown.Value, (double)yMaxUpDown.Value);
                     break;

@@ -454,7 +454,7 @@ namespace MeldaRio
                             return;
                         }
 
-                        bool isCommand = ((thisPacket.contents[1] & 0x80) != 0) ? true : false;
+                        bool isCommand = (thisPacket.contents[1] & 0x80) != 0;
                         byte response_bits = (byte)(thisPacket.contents[1] & 0x7F);
 
                         if (!isCommand)

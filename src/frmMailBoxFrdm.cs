@@ -280,7 +280,6 @@ namespace MeldaRio
         {
             char[] breakChars = { '/', '\\', ':', ';' };
             rawInput = Regex.Replace(rawInput, @"\s+", " ");
-            string testType = "";
             string commentStr = "";
             string commandStr = rawInput.Trim();
             int breakIndex = rawInput.IndexOfAny(breakChars);
@@ -294,9 +293,7 @@ namespace MeldaRio
                 }
             }
 
-            testType = commandStr;
-
-            return testType;
+            return commandStr;
         }
         private byte[] parseWriteData(string writeInput)
         {
@@ -476,7 +473,7 @@ namespace MeldaRio
 
                 int family = Families[0];
 
-                int value16 = (int)BitConverter.ToInt16(revisions, 0);
+                int value16 = BitConverter.ToInt16(revisions, 0);
                 int revision3Bits = (value16 & 0xE000) >> 13;
 
                 lblISFVer.Text = family.ToString() + " . " + revision3Bits.ToString(); // Post Silicon version numbers
