@@ -991,7 +991,7 @@ namespace MeldaRio
             this.Padding = new System.Windows.Forms.Padding(0, 0, 0, 32);
             this.Text = "MeldaRio";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMailBoxFrdm_FormClosing);
-            this.Load += new System.EventHandler(this.frmMailBoxFrdm_ISF_Demo_Load);
+            this.Load += new System.EventHandler(this.frmMailBoxFrdm_Load);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.frmMailBoxFrdm_MouseMove);
             this.menuStrip1.ResumeLayout(false);
             this.tabControl1.ResumeLayout(false);

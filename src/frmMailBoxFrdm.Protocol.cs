@@ -210,7 +210,7 @@ namespace MeldaRio
         /// Sets up the serial port, the firmware and board lists, the predefined commands
         /// and the packet queues
         /// </summary>
-        private void frmMailBoxFrdm_ISF_Demo_Load(object sender, EventArgs e)
+        private void frmMailBoxFrdm_Load(object sender, EventArgs e)
         {
             // Start up settings
             serialPort1.BaudRate = 115200;
