@@ -85,7 +85,7 @@ namespace MeldaRio
                             tempFirmwareFinfo.name = deviceChild.InnerText.Trim();
                             break;
                         case "Path":
-                            tempFirmwareFinfo.path = deviceChild.InnerText.Trim();
+                            tempFirmwareFinfo.path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, deviceChild.InnerText.Trim());
                             break;
                         case "RequiredDevice":
                             deviceTypeNameDict.TryGetValue(deviceChild.InnerText.Trim(), out tempFirmwareFinfo.requiredDevice);

@@ -36,11 +36,11 @@ namespace MeldaRio
             XmlDocument xmlSpecDoc = new XmlDocument();
             if (loadDefault)
             {
-                if (!File.Exists(@"SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml"))
+                if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml")))
                 {
                     return;
                 }
-                xmlSpecDoc.Load(@"SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml");
+                xmlSpecDoc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"SupportingFiles/GraphSpecXMLs/DefaultGraphSpec.xml"));
             }
             else
             {

@@ -23,6 +23,7 @@ namespace MeldaRio
         String currentTab = "portTab";
         String commandFilePath = Path.Combine(Application.StartupPath, "SupportingFiles/CommandListFiles");
         String firmwareSelectPath = Path.Combine(Application.StartupPath, "SupportingFiles/FirmwareFiles");
+        String settingsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SupportingFiles/Settings.xml");
 
         readonly byte[] RESPONSE_VERSION_REQUEST = { 0x00, 0x58, 0xF1, 0x2C, 0x00, 0x80, 0xF1, 0x91, 0x27, 0x00, 0x50, 0x00, 0x00, 0x00, 0x00, 0x7E };
 
@@ -141,9 +142,9 @@ namespace MeldaRio
         {
             XmlDocument settingsDoc = new XmlDocument();
             settingsDoc.XmlResolver = null;
-            if (!File.Exists("SupportingFiles/Settings.xml"))
-                File.WriteAllText("SupportingFiles/Settings.xml", defaultSettingsXML);
-            settingsDoc.Load("SupportingFiles/Settings.xml");
+            if (!File.Exists(settingsPath))
+                File.WriteAllText(settingsPath, defaultSettingsXML);
+            settingsDoc.Load(settingsPath);
             XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'GraphSpecPath']");
             String specPath = settingsXMLNode.InnerText;
             if (Directory.Exists(specPath))
@@ -166,9 +167,9 @@ namespace MeldaRio
         {
             XmlDocument settingsDoc = new XmlDocument();
             settingsDoc.XmlResolver = null;
-            if (!File.Exists("SupportingFiles/Settings.xml"))
-                File.WriteAllText("SupportingFiles/Settings.xml", defaultSettingsXML);
-            settingsDoc.Load("SupportingFiles/Settings.xml");
+            if (!File.Exists(settingsPath))
+                File.WriteAllText(settingsPath, defaultSettingsXML);
+            settingsDoc.Load(settingsPath);
             if (Directory.Exists(graphController.specificationPath))
             {
                 XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'GraphSpecPath']");
@@ -184,7 +185,7 @@ namespace MeldaRio
                 XmlNode settingsXMLNode = settingsDoc.SelectSingleNode("//Setting[@Name= 'FirmwareListPath']");
                 settingsXMLNode.InnerText = firmwareSelectPath;
             }
-            settingsDoc.Save("SupportingFiles/Settings.xml");
+            settingsDoc.Save(settingsPath);
         }
 
 
@@ -223,7 +224,7 @@ namespace MeldaRio
             components.Add(serialPollTimer);
             serialPollTimer.Start();
 
-            freedomHandler = new FreedomHandler("SupportingFiles/FirmwareFiles/FirmwareFileList.xml");
+            freedomHandler = new FreedomHandler(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SupportingFiles/FirmwareFiles/FirmwareFileList.xml"));
             // populate the firmware stuffs
             firmwareListBox.DisplayMember = "display";
             // add the items to the list

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -9,7 +11,17 @@ namespace MeldaRio.Tests
         [Fact]
         public void StartListsTheDefaultSpecAndFindsNoDeviceWithoutAPort()
         {
-            var form = Ui.Start();
+            string testFolder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetTempPath(); // started elsewhere, it reads its files from its own folder
+            frmMailBoxFrdm form;
+            try
+            {
+                form = Ui.Start();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = testFolder;
+            }
             try
             {
                 Assert.Contains("No compatible Devices found!", Ui.Shown);
