@@ -238,6 +238,7 @@ namespace MeldaRio
 
             GraphContainer g = new GraphContainer();
             int graphCount = graphController.graphs.Where(x => x.name.Contains("New Graph")).Count();
+            while (graphController.graphs.Any(x => x.name == "New Graph " + (graphCount + 1))) graphCount++;
 
             g.name = "New Graph " + (graphCount + 1).ToString();
             g.plots = new List<PlotContainer>();
@@ -301,6 +302,7 @@ namespace MeldaRio
             GraphContainer g = (GraphContainer)graphsBox.SelectedItem;
 
             int plotCount = g.plots.Where(x => x.name.Contains("New Plot")).Count();
+            while (g.plots.Any(x => x.name == "New Plot " + (plotCount + 1))) plotCount++;
 
             PlotContainer p = new PlotContainer("New Plot " + (plotCount + 1).ToString());
             g.plots.Add(p);

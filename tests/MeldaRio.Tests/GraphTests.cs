@@ -118,6 +118,20 @@ namespace MeldaRio.Tests
                 Ui.Click(form, "removeGraphButton");
                 Assert.Single(Graphs(form));
                 Assert.Single(Ui.Get<TableLayoutPanel>(form, "graphLayoutPanel").Controls);
+
+                // after a removal, a new graph or plot takes a name still free
+                Ui.Click(form, "addGraphButton");
+                Ui.Click(form, "addGraphButton");
+                graphs.SelectedIndex = 1;
+                Ui.Click(form, "removeGraphButton");
+                Ui.Click(form, "addGraphButton");
+                Assert.Equal(new[] { "Accelerometer", "New Graph 2", "New Graph 3" }, Graphs(form).Select(g => g.name));
+                graphs.SelectedIndex = 1;
+                Ui.Click(form, "addPlotButton");
+                plots.SelectedIndex = 1;
+                Ui.Click(form, "removePlotButton");
+                Ui.Click(form, "addPlotButton");
+                Assert.Equal(new[] { "X Axis", "New Plot 2", "New Plot 3" }, Graphs(form)[1].plots.Select(p => p.name));
             }
             finally
             {
