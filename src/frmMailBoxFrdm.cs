@@ -298,7 +298,7 @@ namespace MeldaRio
         private byte[] parseWriteData(string writeInput)
         {
             writeInput = PrepareWriteData(writeInput);
-            string[] tokens = writeInput.Split(new char[] { ',', ' ' });
+            string[] tokens = writeInput.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
             List<byte> outputData = new List<byte>();
 
             foreach (string token in tokens)

@@ -113,6 +113,10 @@ namespace MeldaRio.Tests
                 Ui.Click(form, "btnMBWrite");
                 Ui.WaitFor(() => Text(form, "rtbCmd").Contains("Device Response Error! "), "the error reply");
 
+                command.Text = "01, 00, 00, 00, 00"; // a comma and a space between bytes
+                Ui.Click(form, "btnMBWrite");
+                Assert.Contains("\n01  00  00  00  00  ", Text(form, "rtbCmd"));
+
                 command.Text = "01 XY";
                 Ui.Click(form, "btnMBWrite");
                 Assert.Contains("Invalid input", Ui.Shown);
