@@ -88,7 +88,9 @@ namespace MeldaRio
                             tempFirmwareFinfo.path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, deviceChild.InnerText.Trim());
                             break;
                         case "RequiredDevice":
-                            deviceTypeNameDict.TryGetValue(deviceChild.InnerText.Trim(), out tempFirmwareFinfo.requiredDevice);
+                            DeviceType requiredDevice;
+                            if (deviceTypeNameDict.TryGetValue(deviceChild.InnerText.Trim(), out requiredDevice))
+                                tempFirmwareFinfo.requiredDevice = requiredDevice;
                             break;
                     }
                 }

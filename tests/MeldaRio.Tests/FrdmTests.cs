@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,6 +20,7 @@ namespace MeldaRio.Tests
             File.WriteAllText(list, "<?xml version=\"1.0\"?>\n<FirmwareFiles>\n" +
                 "<Firmware><Name>KL25Z demo</Name><Path>" + firmware + "</Path><RequiredDevice>FRDM_KL25Z</RequiredDevice></Firmware>\n" +
                 "<Firmware><Name>K20 demo</Name><Path>k20.bin</Path><RequiredDevice>FRDM_K20D50M</RequiredDevice></Firmware>\n" +
+                "<Firmware><Name>K22 demo</Name><Path>k22.bin</Path><RequiredDevice>FRDM-K22F</RequiredDevice></Firmware>\n" + // no such type: any board
                 "</FirmwareFiles>\n");
             return list;
         }
@@ -40,7 +42,7 @@ namespace MeldaRio.Tests
                 boards.Items.Add(new FreedomHandler.Device { driveLetter = Drive, type = FreedomHandler.DeviceType.FRDM_KL25Z, Display = "KL25Z" });
                 boards.SelectedIndex = 0;
                 var firmwareList = Ui.Get<ListBox>(form, "firmwareListBox");
-                Assert.Equal(new[] { "KL25Z demo - FRDM_KL25Z" }, new[] { firmwareList.GetItemText(Assert.Single(firmwareList.Items)) });
+                Assert.Equal(new[] { "KL25Z demo - FRDM_KL25Z", "K22 demo - Any_FRDM" }, firmwareList.Items.Cast<object>().Select(firmwareList.GetItemText));
 
                 // Mono lists no removable drive: the board is chosen as another board
                 Ui.Answer(Drive, DialogResult.Yes);
