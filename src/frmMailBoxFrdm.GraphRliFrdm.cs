@@ -661,12 +661,14 @@ namespace MeldaRio
             number = (byte)writeNumBytesUpDown.Value;
             start = (byte)writeStartAddUpDown.Value;
             List<byte> registerBytes = new List<byte>();
+            List<byte> registerValues = new List<byte>(); // the values before escaping, one per register
             int numberescapes = 0;
             foreach (string s in writeRLIBytesBox.Text.Split(','))
             {
                 byte b;
                 if (Byte.TryParse(s, System.Globalization.NumberStyles.AllowHexSpecifier, null, out b))
                 {
+                    registerValues.Add(b);
                     if (b == START_BYTE)
                     {
                         registerBytes.Add(ESCAPE);
@@ -700,7 +702,7 @@ namespace MeldaRio
             RLI_Store.action = RLI_ACTION.WRITE;
             for (int i = 0; i < number; i++)
             {
-                RLI_Store.values.Add(new RLI_Val { address = (byte)(start + i), value = registerBytes[i] });
+                RLI_Store.values.Add(new RLI_Val { address = (byte)(start + i), value = registerValues[i] });
             }
             registerBytes.Insert(0, start);
             number++;
