@@ -139,14 +139,16 @@ namespace MeldaRio
                         File.Copy(FirmwareInfo.path, Path.Combine(boardDriveLetter, Path.GetFileName(FirmwareInfo.path)), true);
                         if(File.Exists(Path.Combine(boardDriveLetter, "LASTSTAT.TXT")))
                         {
-                            StreamReader LASTSTAT = new StreamReader(Path.Combine(boardDriveLetter, "LASTSTAT.TXT"));
-                            if(LASTSTAT.ReadLine().Trim() != "Completed.")
+                            using (StreamReader LASTSTAT = new StreamReader(Path.Combine(boardDriveLetter, "LASTSTAT.TXT")))
                             {
+                                if(LASTSTAT.ReadLine().Trim() != "Completed.")
+                                {
+                                    LASTSTAT.Close();
+                                    MessageBox.Show("Board was not programmed, Firmaware file may be invalid, please try again");
+                                    return ProgramResult.FAILURE_BAD_Firmware;
+                                }
                                 LASTSTAT.Close();
-                                MessageBox.Show("Board was not programmed, Firmaware file may be invalid, please try again");
-                                return ProgramResult.FAILURE_BAD_Firmware;
                             }
-                            LASTSTAT.Close();
                         }
                         while(File.Exists(Path.Combine(boardDriveLetter, Path.GetFileName(FirmwareInfo.path))))
                         {
@@ -154,14 +156,16 @@ namespace MeldaRio
                         }
                         if(File.Exists(Path.Combine(boardDriveLetter, "LASTSTAT.TXT")))
                         {
-                            StreamReader LASTSTAT = new StreamReader(Path.Combine(boardDriveLetter, "LASTSTAT.TXT"));
-                            if(LASTSTAT.ReadLine().Trim() != "Ready.")
+                            using (StreamReader LASTSTAT = new StreamReader(Path.Combine(boardDriveLetter, "LASTSTAT.TXT")))
                             {
+                                if(LASTSTAT.ReadLine().Trim() != "Ready.")
+                                {
+                                    LASTSTAT.Close();
+                                    MessageBox.Show("Firmware programming has failed, board not ready");
+                                    return ProgramResult.FAILURE_UNKNOWN;
+                                }
                                 LASTSTAT.Close();
-                                MessageBox.Show("Firmware programming has failed, board not ready");
-                                return ProgramResult.FAILURE_UNKNOWN;
                             }
-                            LASTSTAT.Close();
                             MessageBox.Show("Programming Successful");
                             return ProgramResult.SUCCESS;
                         }

@@ -67,6 +67,14 @@ namespace MeldaRio.Tests
                 Assert.Equal(FreedomHandler.ProgramResult.FAILURE_NO_Firmware, Ui.Get<FreedomHandler>(form, "freedomHandler").ProgramBoard(Drive,
                     new FreedomHandler.FirmwareFileInfo { name = "missing", path = Path.Combine(Folder, "missing.bin") }));
                 Assert.Contains("No file at specified Firmware path", Ui.Shown);
+                // an empty status file fails the programming, and is not left open
+                string emptyStatus = Path.Combine(Folder, "empty", "LASTSTAT.TXT");
+                Directory.CreateDirectory(Path.GetDirectoryName(emptyStatus));
+                File.WriteAllText(emptyStatus, "");
+                Assert.Equal(FreedomHandler.ProgramResult.FAILURE_UNKNOWN, Ui.Get<FreedomHandler>(form, "freedomHandler").ProgramBoard(Path.GetDirectoryName(emptyStatus),
+                    new FreedomHandler.FirmwareFileInfo { name = "KL25Z demo", path = firmware }));
+                var openFiles = Process.Start(new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd") { UseShellExecute = false, RedirectStandardOutput = true });
+                Assert.DoesNotContain(emptyStatus, openFiles.StandardOutput.ReadToEnd());
 
                 Ui.SetField(form, "selectedDevice", new FreedomHandler.Device());
                 Ui.Click(form, "programFrdmButton");
